@@ -1,0 +1,50 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+using ClassLibrary;
+
+public partial class guest : System.Web.UI.Page
+{
+
+    templist temp_class = new templist();
+    ClassLibrary.Class1 cl = new Class1();
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        string page = Request.QueryString["page"];
+
+        int page_int;
+
+        if (page == "" || page == null)
+        {
+            page_int = 0;
+        }
+        else
+        {
+            page_int = Convert.ToInt32(page);
+        }
+
+        Response.Write(temp_class.guest_temp(page_int));
+
+        if (Request.QueryString["active"] == "do")
+        {
+            string title = Request.Form["title"];
+            string uname = Request.Form["name"];
+            string email = Request.Form["email"];
+            string ip = System.Web.HttpContext.Current.Request.ServerVariables["http_x_forwarded_for"];
+            string content = Request.Form["content"];
+
+            string[,] reg = { { "title", title }, { "name", uname }, { "email", email }, { "ip", ip }, { "content", content }, { "times", DateTime.Now.ToString() } };
+
+            int last_insert = cl.sys_add(reg, "guest");
+
+            string locurl = cl.jump(last_insert, "", "guest.aspx");
+            Response.Write(locurl);
+        }
+    }
+}
