@@ -3,9 +3,11 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Configuration;
 
+namespace ClassLibrary
+{
 
 
-public class DataAccess 
+public class Class1
  {
     System.Data.SqlClient.SqlConnection con = new SqlConnection(ConfigurationSettings.AppSettings["conn"]);
 
@@ -122,4 +124,5 @@ public class DataAccess
          }
          return pwd;
      }
+}
 }

@@ -1,0 +1,10 @@
+create table [admin] (id integer primary key autoincrement, admin_name text, admin_password text);
+create table users (id integer primary key autoincrement, username text, userpwd text, email text, question text, answer text);
+create table category (cid integer primary key autoincrement, pcid integer default 0, cname text, cimg text, linkture integer default 0, link text, keyword text, info text, types integer default 0, ons integer default 0, px integer default 0, ctemp text, ntemp text);
+create table news (newsid integer primary key autoincrement, cid integer default 0, ntitle text, nkeyword text, ninfo text, ncontent text, posttime text, img text, readcount integer default 0, tuijian integer default 0);
+create table bq (id integer primary key autoincrement, names text, bq text);
+create table guest (id integer primary key autoincrement, title text, name text, email text, ip text, content text, times text, hf text);
+create table system (id integer primary key autoincrement, webname text, [index] text, itemp text, email text, keywords text, info text, copyright text);
+insert into system (id, webname, [index], itemp, email, keywords, info, copyright) values (1, '我的网站', 'index.aspx', 'index.html', 'admin@localhost', '网站,内容', '一个内容管理网站', 'Copyright 我的网站');
+insert into [admin] (admin_name, admin_password) values ('admin', '21232f297a57a5a743894ae4a801fc3');
+insert into bq (id, names, bq) values (1, '首页公告', '<p>欢迎访问本站</p>');
