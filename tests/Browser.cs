@@ -24,7 +24,7 @@ public class Browser
     // name) or, through __doPostBack, on `target` with `argument`.
     public async Task<string> Post(Dictionary<string, string> fields, string button = null, string target = null, string argument = "", (string name, string file, byte[] data, string type)? upload = null)
     {
-        var form = Fields();
+        var form = Fields(out string action);
         foreach (var f in fields) form[f.Key] = f.Value;
         if (button != null) form[button] = "x";
         if (target != null) { form["__EVENTTARGET"] = target; form["__EVENTARGUMENT"] = argument; }
@@ -38,6 +38,7 @@ public class Browser
             multipart.Add(file, u.name, u.file);
             content = multipart;
         }
+        Url = new Uri(new Uri(Url), action).ToString();
         return await Send(new HttpRequestMessage(HttpMethod.Post, Url) { Content = content });
     }
 
@@ -45,10 +46,11 @@ public class Browser
 
     public async Task<string> PostBack(string target, string argument, Dictionary<string, string> fields = null) => await Post(fields ?? new(), null, target, argument);
 
-    Dictionary<string, string> Fields()
+    Dictionary<string, string> Fields(out string action)
     {
         var form = new Dictionary<string, string>();
         var doc = new HtmlParser().ParseDocument(Html);
+        action = doc.QuerySelector("form")?.GetAttribute("action") ?? "";
         foreach (var e in doc.QuerySelectorAll("input[name], textarea[name], select[name]"))
         {
             string type = e.GetAttribute("type") ?? "";

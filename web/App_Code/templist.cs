@@ -296,7 +296,7 @@ public class templist
             }
             else
             {
-                where[i] = "and img is not null";//否则只取有图片的文档
+                where[i] = "and img is not null and img<>''";//否则只取有图片的文档
             }
             // Zero stands for "not given", so explicit zero values fall back to these defaults as
             // well.
@@ -442,7 +442,7 @@ public class templist
         {
             case 1:
                 DateTime ott1 = DateTime.Parse(str);
-                return ott1.ToString("yyyy年MM月dd");
+                return ott1.ToString("yyyy年MM月dd日");
             case 2:
                 DateTime ott2 = DateTime.Parse(str);
                 return ott2.ToString("yy-MM-dd");
@@ -470,36 +470,27 @@ public class templist
         int l = 0;
         int c = 0;
         int d = 0;
-        // Only code points strictly between 0x4E00 and 0x9FFF count as Chinese; both bounds
-        // themselves are treated as other characters.
+        // Code points from 0x4E00 to 0x9FFF, both included, count as Chinese.
         int g = Convert.ToInt32("4e00", 16);
         int f = Convert.ToInt32("9fff", 16);
-        // When the text is shorter than s, only its real length is scanned. An empty string
-        // therefore returns empty.
-        if (s > str.Length)
+        // Keeps the longest leading part whose width is at most s, each Chinese character adding
+        // 2 and any other character 1. An empty string therefore returns empty.
+        for (c = 0; c < str.Length; c++)
         {
-            s = str.Length;
-        }
-        // Each of the first s characters adds 1 if Chinese and 2 otherwise, so the length is in
-        // half-width units. With s=20, a 50-letter ASCII title yields l=40 and keeps 40
-        // characters, while a 30-character Chinese title yields l=20 and keeps 20.
-        for (c = 0; c < s; c++)
-        {
-            if ((str[c] > g) && (str[c] < f))
+            if ((str[c] >= g) && (str[c] <= f))
             {
                 // A Chinese character
-                d++;
+                d = 2;
             }
             else
             {
-                l += 2;
+                d = 1;
 
             }
+            if (l + d > s) { break; }
+            l += d;
         }
-        l = l + d;
-        // The cap keeps Substring within range once the doubled count passes the string length.
-        if (l > str.Length) { l = str.Length; }
-        return str.Substring(0, l);
+        return str.Substring(0, c);
     }
 
     //-----------------字符串操作 end------------------------------
@@ -867,7 +858,7 @@ public class templist
         string ts = "select * from guest order by id desc";
         DataSet ds = cl.sys_view(ts, "category");
         //分页
-        int pages = ds.Tables[0].Rows.Count / row;
+        int pages = (ds.Tables[0].Rows.Count - 1) / row;
         // Out-of-range requests are clamped to the last page or to the first page rather than
         // rejected.
         if (page > pages)
@@ -928,7 +919,7 @@ public class templist
         string ts = "select news.*,category.* from news left join category on news.cid=category.cid where news.cid="+int_str(cid)+"";
         DataSet ds = cl.sys_view(ts, "category");
         //分页
-        int pages = ds.Tables[0].Rows.Count / row;
+        int pages = (ds.Tables[0].Rows.Count - 1) / row;
         if (page > pages)
         {
             page = pages;
@@ -994,7 +985,7 @@ public class templist
         string ts = "select * from news where cid=" + int_str(cid);
         DataSet ds = cl.sys_view(ts, "news");
         //分页
-        int pages = ds.Tables[0].Rows.Count / row;
+        int pages = (ds.Tables[0].Rows.Count - 1) / row;
         if (page > pages)
         {
             page = pages;
@@ -1030,7 +1021,7 @@ public class templist
         string res;
         DataSet ds = cl.sys_view("select * from guest order by id desc", "news");
         //分页
-        int pages = ds.Tables[0].Rows.Count / row;
+        int pages = (ds.Tables[0].Rows.Count - 1) / row;
         if (page > pages)
         {
             page = pages;

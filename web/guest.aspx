@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="guest.aspx.cs" Inherits="guest" %>

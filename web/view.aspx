@@ -1,0 +1,1 @@
+<%@ Page Language="C#" CodeFile="view.aspx.cs" Inherits="view" %>
