@@ -5,6 +5,7 @@
 set -e
 cd "$(dirname "$0")"
 dotnet build ClassLibrary -nologo -v q
+[ -d node_modules/kindeditor ] || npm install --no-audit --no-fund
 ROOT=$(realpath "${SITE_ROOT:-.}")
 FCGI_PORT=${FCGI_PORT:-9000}
 for db in site aspnetdb; do

@@ -5,6 +5,7 @@ cd "$(dirname "$0")"
 dotnet build ClassLibrary -nologo -v q || exit 1
 TMP=$(mktemp -d)
 cp -r web nginx.conf "$TMP/"
+ln -s "$PWD/node_modules" "$TMP/node_modules"
 rm -rf "$TMP"/web/App_Data/*.db "$TMP"/web/App_Data/*.sqlite "$TMP/web/upfile"
 sed -i 's/127.0.0.1:8080/127.0.0.1:8081/; s/127.0.0.1:9000/127.0.0.1:9001/' "$TMP/nginx.conf"
 SITE_ROOT=$TMP FCGI_PORT=9001 ./start.sh > "$TMP/server.log" 2>&1 &

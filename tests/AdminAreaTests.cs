@@ -4,7 +4,7 @@ public class AdminAreaTests
 {
     static readonly string Id = Guid.NewGuid().ToString("N")[..6];
 
-    static async Task<Browser> Admin()
+    public static async Task<Browser> Admin()
     {
         var b = new Browser();
         await b.AdminLogin();
@@ -16,8 +16,7 @@ public class AdminAreaTests
     {
         await b.PostBack("ctl00$GridView1", "Edit$0");
         var names = Regex.Matches(b.Html, "<input type=\"text\" value=\"[^\"]*\" name=\"(ctl00\\$GridView1\\$ctl02\\$[^\"]+)\"").Select(m => m.Groups[1].Value).ToList();
-        var update = Regex.Match(b.Html, "__doPostBack\\(&#39;(ctl00\\$GridView1\\$ctl02\\$[^&]+)&#39;,&#39;&#39;\\)").Groups[1].Value;
-        return await b.Post(values.ToDictionary(v => names[v.column - 1], v => v.value), null, update);
+        return await b.Post(values.ToDictionary(v => names[v.column - 1], v => v.value), null, b.LinkTarget("ctl00$GridView1$ctl02"));
     }
 
     [Fact]

@@ -46,6 +46,10 @@ public class Browser
 
     public async Task<string> PostBack(string target, string argument, Dictionary<string, string> fields = null) => await Post(fields ?? new(), null, target, argument);
 
+    // The control inside `control` whose link posts back with no argument (an update or insert link).
+    public string LinkTarget(string control) =>
+        System.Text.RegularExpressions.Regex.Match(Html, "__doPostBack\\(&#39;(" + System.Text.RegularExpressions.Regex.Escape(control) + "\\$[^&]+)&#39;,&#39;&#39;\\)").Groups[1].Value;
+
     Dictionary<string, string> Fields(out string action)
     {
         var form = new Dictionary<string, string>();

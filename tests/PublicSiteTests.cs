@@ -22,7 +22,7 @@ public class PublicSiteTests
         Article(cid, "首页文章" + Id);
         var html = await new Browser().Get("index.aspx");
         Assert.Contains("<title>" + Browser.Sql("select webname from system where id=1") + "</title>", html);
-        Assert.Contains($"<a href=\"/list.aspx?cid={cid}\" title=\"分类说明\">首页分类{Id}</a>", html);
+        Assert.Contains($"<a href=\"/list.aspx?cid={cid}\">首页分类{Id}</a>", html);
         Assert.Contains($"<a href=\"view.aspx?id=", html);
         Assert.Contains("首页文章" + Id, html);
         Assert.Contains((string)Browser.Sql("select bq from bq where id=1"), html);

@@ -72,7 +72,7 @@ public partial class Controls_cate_add : System.Web.UI.UserControl
     }
     public void class_select_z(int cid, string str)
     {
-        string sql = "select * from category where pcid=" + cid + "and linkture=0 and types=0";
+        string sql = "select * from category where pcid=" + cid + " and linkture=0 and types=0";
         DataSet ds = cl.sys_view(sql, "category");
         foreach (DataRow dr_two in ds.Tables[0].Rows)
         {
