@@ -19,7 +19,7 @@
             </DataBindings>
         </asp:TreeView>
         <asp:XmlDataSource ID="XmlDataSource1" runat="server" />
-        <p><a href="../index.aspx" target="_blank">网站首页</a> | <a href="login.aspx" target="_top">退出</a></p>
+        <p><a href="../index.aspx" target="_blank">网站首页</a></p>
     </form>
 </body>
 </html>
