@@ -8,10 +8,8 @@ dotnet build ClassLibrary -nologo -v q
 [ -d node_modules/kindeditor ] || npm install --no-audit --no-fund
 ROOT=$(realpath "${SITE_ROOT:-.}")
 FCGI_PORT=${FCGI_PORT:-9000}
-for db in site aspnetdb; do
-    file=$ROOT/web/App_Data/$db.db
-    [ $db = aspnetdb ] && file=$ROOT/web/App_Data/aspnetdb.sqlite
-    [ -f "$file" ] || [ ! -f "$ROOT/web/App_Data/$db.sql" ] || sqlite3 "$file" < "$ROOT/web/App_Data/$db.sql"
+for db in site.db aspnetdb.sqlite; do
+    [ -f "$ROOT/web/App_Data/$db" ] || sqlite3 "$ROOT/web/App_Data/$db" < "$ROOT/web/App_Data/${db%.*}.sql"
 done
 mkdir -p "$ROOT/.run"
 fastcgi-mono-server4 /applications=/:"$ROOT/web/" /socket=tcp:127.0.0.1:$FCGI_PORT &

@@ -66,8 +66,8 @@ public class AdminAreaTests
         await b.Get("admin/right.aspx?active=admin_add");
         Assert.Contains("添加成功！", await b.Click("ctl00$Button1", new() { ["ctl00$admin_name"] = "管理" + Id, ["ctl00$admin_password"] = "pw1" }));
         var other = new Browser();
-        await other.Get("admin/login.aspx");
-        Assert.Contains("登录成功！", await other.Click("login", new() { ["admin_name"] = "管理" + Id, ["admin_password"] = "pw1", ["admin_code"] = "8888" }));
+        await other.AdminLogin("管理" + Id, "pw1");
+        Assert.Contains("登录成功！", other.Html);
         await b.Get("admin/right.aspx?active=admin");
         Assert.Contains("修改成功！", await EditFirstRow(b, (2, "pw2")));
         Assert.Equal(PublicSiteTests.Md5("pw2"), Browser.Sql("select admin_password from admin where admin_name=@p0", "管理" + Id));

@@ -3,8 +3,7 @@ public class AdminLoginTests
     static async Task<Browser> Login(string name, string password, string code)
     {
         var b = new Browser();
-        await b.Get("admin/login.aspx");
-        await b.Click("login", new() { ["admin_name"] = name, ["admin_password"] = password, ["admin_code"] = code });
+        await b.AdminLogin(name, password, code);
         return b;
     }
 

@@ -78,10 +78,10 @@ public class Browser
         return Html;
     }
 
-    public async Task AdminLogin()
+    public async Task AdminLogin(string name = "admin", string password = "admin", string code = "8888")
     {
         await Get("admin/login.aspx");
-        await Click("login", new() { ["admin_name"] = "admin", ["admin_password"] = "admin", ["admin_code"] = "8888" });
+        await Click("login", new() { ["admin_name"] = name, ["admin_password"] = password, ["admin_code"] = code });
     }
 
     // Runs SQL on the site's database, with parameters @p0, @p1, ...; returns the first column of the first row.

@@ -93,12 +93,10 @@ public class PublicSiteTests
         async Task<string> SignUp(string name)
         {
             await b.Get("reg.aspx");
-            var step = "CreateUserWizard1$CreateUserStepContainer$";
             var fields = new Dictionary<string, string>();
             foreach (var (k, v) in new[] { ("UserName", name), ("Password", "secret#" + Id), ("ConfirmPassword", "secret#" + Id), ("Email", "m@x.y"), ("Question", "问题"), ("Answer", "答案") })
-                fields[b.Html.Contains(step) ? step + k : "CreateUserWizard1$ctl02$" + k] = v;
-            var button = System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"(CreateUserWizard1\\$[^\"]*StepNextButton[^\"]*)\"").Groups[1].Value;
-            return await b.Click(button, fields);
+                fields["CreateUserWizard1$ctl02$" + k] = v;
+            return await b.Click("CreateUserWizard1$CustomNavigationTemplateContainerID0$StepNextButtonButton", fields);
         }
         Assert.Contains("<script>alert('成功');</script>", await SignUp("新会员" + Id));
         Assert.Equal(Md5("secret#" + Id), Browser.Sql("select userpwd from users where username=@p0", "新会员" + Id));
