@@ -24,6 +24,12 @@ public class ContentTests
         Assert.Contains($"value=\"子类{Id}\"", await b.Get($"admin/right.aspx?active=cate_edit&cid={child}"));
         Assert.Contains("成功！", await b.Click("ctl00$Button1", new() { ["ctl00$cname"] = "子类改" + Id }));
         Assert.Equal("子类改" + Id, Browser.Sql("select cname from category where cid=@p0", child));
+        await b.Get("admin/right.aspx?active=cate_add");
+        await b.Click("ctl00$Button1", new() { ["ctl00$cname"] = "单页" + Id, ["ctl00$types"] = "1" });
+        long page = (long)Browser.Sql("select cid from category where cname=@p0", "单页" + Id);
+        await b.Get($"admin/right.aspx?active=cate_edit&cid={page}");
+        Assert.Contains("成功！", await b.Click("ctl00$Button1", new() { ["ctl00$cname"] = "单页改" + Id }));
+        Assert.Equal(1L, Browser.Sql("select types from category where cid=@p0", page));
         Assert.Contains("删除成功！", await b.Get($"admin/right.aspx?active=cate_del&cid={child}"));
         Assert.Null(Browser.Sql("select cid from category where cid=@p0", child));
     }

@@ -108,6 +108,7 @@ public partial class Controls_cate_add : System.Web.UI.UserControl
         this.info.Text = dr["info"].ToString();
         this.link.Text = dr["link"].ToString();
         this.px.Text = dr["px"].ToString();
+        this.types.SelectedValue = dr["types"].ToString();
         if (dr["linkture"].ToString() == "1")
         {
             this.linkture.Checked = true;
