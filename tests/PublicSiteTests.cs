@@ -64,6 +64,7 @@ public class PublicSiteTests
         await b.Get("guest.aspx");
         await b.Post(new() { ["title"] = "<b>留言" + Id + "</b>", ["name"] = "访客", ["email"] = "a@b.c", ["content"] = "你好<script>" });
         Assert.Contains("<script>alert('成功！');window.location.href='guest.aspx';</script>", b.Html);
+        Assert.Equal("127.0.0.1", Browser.Sql("select ip from guest where title=@p0", "<b>留言" + Id + "</b>"));
         var html = await b.Get("guest.aspx");
         Assert.Contains("&lt;b&gt;留言" + Id, html);
         Assert.Contains("你好&lt;script&gt;", html);
