@@ -83,6 +83,12 @@ public class ContentTests
         await b.PostBack("ctl00$GridView1", "Edit$0");
         Assert.Contains("更新成功！", await b.Post(new() { ["ctl00$DetailsView1$ctl02"] = "<p>公告" + Id + "</p>" }, null, b.LinkTarget("ctl00$DetailsView1")));
         Assert.Contains("<div class=\"notice\"><p>公告" + Id + "</p></div>", await b.Get("index.aspx"));
+        // The read-only view, with its edit link, comes on the second 取消.
+        await b.Get("admin/right.aspx?active=tag_list");
+        await b.PostBack("ctl00$GridView1", "Edit$0");
+        await b.PostBack("ctl00$DetailsView1", "Cancel$0");
+        await b.PostBack("ctl00$DetailsView1", "Cancel$0");
+        Assert.Contains(">更新</a>", await b.PostBack("ctl00$DetailsView1", "Edit$0"));
         var list = await b.Get("admin/right.aspx?active=tag_list");
         var row = Regex.Match(list, $"<td>{id}</td>.*?Delete\\$(\\d+)", RegexOptions.Singleline).Groups[1].Value;
         Assert.Contains("删除成功！", await b.PostBack("ctl00$GridView1", "Delete$" + row));

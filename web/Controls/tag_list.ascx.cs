@@ -58,7 +58,7 @@ public partial class Controls_tag_list : System.Web.UI.UserControl
         {
             DetailsView1.ChangeMode(DetailsViewMode.Edit);
         }
-        if (e.NewMode == DetailsViewMode.Insert)
+        else if (e.NewMode == DetailsViewMode.Insert)
         {
             DetailsView1.ChangeMode(DetailsViewMode.Insert);
             return;
