@@ -131,6 +131,36 @@ public class PublicSiteTests
     }
 
     [Fact]
+    public async Task TemplatesHoldSixBlocksOfEachKindAndAreClosedAfterReading()
+    {
+        long cid = Category("六块" + Id);
+        Article(cid, "六块文章" + Id);
+        string blocks = $"{{include:foot.html}}{{memu row=1}}<i>菜单</i>{{memuend}}{{class row=1}}<i>分类</i>{{classend}}{{arclist cid={cid} row=1}}<i>文章</i>{{arcend}}{{qbq:1}}";
+        File.WriteAllText(Path.Combine(Browser.AppData, "..", "templets", "default", "six.html"), string.Concat(Enumerable.Repeat(blocks, 6)));
+        Browser.Sql("update category set ctemp='six.html' where cid=@p0", cid);
+        var html = await new Browser().Get($"list.aspx?cid={cid}");
+        foreach (var block in new[] { "<div class=\"foot\">", "<i>菜单</i>", "<i>分类</i>", "<i>文章</i>", (string)Browser.Sql("select bq from bq where id=1") })
+            Assert.Equal(6, html.Split(block).Length - 1);
+        Assert.Equal(0, OpenTemplates());
+    }
+
+    // Files under templets/ that the site's fastcgi-mono-server4 process holds open, or -1 when it is not found.
+    static int OpenTemplates()
+    {
+        string web = Path.GetFullPath(Path.Combine(Browser.AppData, ".."));
+        foreach (var proc in Directory.GetDirectories("/proc"))
+        {
+            try
+            {
+                if (File.ReadAllText(proc + "/cmdline").Contains("/applications=/:" + web + "/"))
+                    return Directory.GetFiles(proc + "/fd").Count(fd => new FileInfo(fd).LinkTarget?.StartsWith(web + "/templets/") == true);
+            }
+            catch (IOException) { }
+        }
+        return -1;
+    }
+
+    [Fact]
     public async Task LastPageIsTheOneHoldingTheLastItem()
     {
         long cid = Category("十篇" + Id);

@@ -60,8 +60,10 @@ public class templist
             // Template names are resolved under temp_url, which is the install path, the template
             // folder and the skin folder joined with slashes.
             str = System.Web.HttpContext.Current.Server.MapPath(temp_url + itemp);
-            StreamReader sr = new StreamReader(str);
-            str = index_replace(sr.ReadToEnd());
+            using (StreamReader sr = new StreamReader(str))
+            {
+                str = index_replace(sr.ReadToEnd());
+            }
             return str;
         }
         catch (Exception ex)
@@ -87,8 +89,10 @@ public class templist
         try
         {
             str = System.Web.HttpContext.Current.Server.MapPath(temp_url + ctemp);
-            StreamReader sr = new StreamReader(str);
-            str = cate_replace(sr.ReadToEnd(), cid, page);
+            using (StreamReader sr = new StreamReader(str))
+            {
+                str = cate_replace(sr.ReadToEnd(), cid, page);
+            }
             // The category fields are substituted after cate_replace, so {garlerix:cname}
             // placeholders brought in by include files are also filled.
             str = str.Replace("{garlerix:cname}", dr2.Row["cname"].ToString());
@@ -113,8 +117,10 @@ public class templist
         try
         {
             str = System.Web.HttpContext.Current.Server.MapPath(temp_url + "guest.html");
-            StreamReader sr = new StreamReader(str);
-            str = guest_replace(sr.ReadToEnd(), page);
+            using (StreamReader sr = new StreamReader(str))
+            {
+                str = guest_replace(sr.ReadToEnd(), page);
+            }
             // The guestbook has no category row, so its title placeholder gets a fixed caption.
             str = str.Replace("{garlerix:cname}", "留言反馈");
             return str;
@@ -168,8 +174,10 @@ public class templist
         try
         {
             string tempurl = System.Web.HttpContext.Current.Server.MapPath(temp_url + ntemp);
-            StreamReader sr = new StreamReader(tempurl);
-            odlstr = sr.ReadToEnd();
+            using (StreamReader sr = new StreamReader(tempurl))
+            {
+                odlstr = sr.ReadToEnd();
+            }
         }
         catch (Exception ex)
         {
@@ -258,19 +266,19 @@ public class templist
             return str;
         }
         //分配匹配结果数组空间
-        string[] zfc = new string[5];
-        string[] nzfc = new string[5];
-        int[] cid = new int[5];
-        int[] row = new int[5];
-        int[] tlen = new int[5];
-        int[] info = new int[5];
-        int[] tim = new int[5];
-        int[] att = new int[5];
-        int[] ord = new int[5];
-        string[] where = new string[5];
-        string[] paixu = new string[5];
-        string[] oldstr = new string[5];
-        string[] newstr = new string[5];
+        string[] zfc = new string[matches_memu.Count];
+        string[] nzfc = new string[matches_memu.Count];
+        int[] cid = new int[matches_memu.Count];
+        int[] row = new int[matches_memu.Count];
+        int[] tlen = new int[matches_memu.Count];
+        int[] info = new int[matches_memu.Count];
+        int[] tim = new int[matches_memu.Count];
+        int[] att = new int[matches_memu.Count];
+        int[] ord = new int[matches_memu.Count];
+        string[] where = new string[matches_memu.Count];
+        string[] paixu = new string[matches_memu.Count];
+        string[] oldstr = new string[matches_memu.Count];
+        string[] newstr = new string[matches_memu.Count];
         string gstr = "";
         // Each matched block is replaced across the whole string, so identical blocks are all
         // filled on the first pass.
@@ -510,9 +518,9 @@ public class templist
             return str;
         }
         //分配匹配结果数组空间
-        string[] oldstr = new string[5];
-        string[] newstr = new string[5];
-        string[] srcstr = new string[5];
+        string[] oldstr = new string[matches_memu.Count];
+        string[] newstr = new string[matches_memu.Count];
+        string[] srcstr = new string[matches_memu.Count];
         string gstr = "";
         for (int i = 0; i < matches_memu.Count; i++)
         {
@@ -522,8 +530,10 @@ public class templist
             // as written.
             newstr[i] = System.Web.HttpContext.Current.Server.MapPath(temp_url + mat_memu.Groups[1].ToString());
 
-            StreamReader sr = new StreamReader(newstr[i]);//读取子模板内容
-            srcstr[i] = sr.ReadToEnd();
+            using (StreamReader sr = new StreamReader(newstr[i]))//读取子模板内容
+            {
+                srcstr[i] = sr.ReadToEnd();
+            }
             gstr = str.Replace(oldstr[i], srcstr[i]);//第一次置换
             str = gstr;//置换后的源码赋值给str,循环置换直到结束    
         }
@@ -580,11 +590,11 @@ public class templist
             return str;
         }
         //分配匹配结果数组空间
-        string[] oldstr = new string[5];
-        string[] newstr = new string[5];
-        string[] zfc = new string[5];
-        string[] nzfc = new string[5];
-        int[] row = new int[5];
+        string[] oldstr = new string[matches_memu.Count];
+        string[] newstr = new string[matches_memu.Count];
+        string[] zfc = new string[matches_memu.Count];
+        string[] nzfc = new string[matches_memu.Count];
+        int[] row = new int[matches_memu.Count];
         string gstr = "";
         for (int i = 0; i < matches_memu.Count; i++)
         {
@@ -662,12 +672,12 @@ public class templist
             return str;
         }
         //分配匹配结果数组空间
-        string[] oldstr = new string[5];
-        string[] newstr = new string[5];
-        string[] zfc = new string[5];
-        string[] nzfc = new string[5];
-        int[] row = new int[5];
-        int[] cid = new int[5];
+        string[] oldstr = new string[matches_memu.Count];
+        string[] newstr = new string[matches_memu.Count];
+        string[] zfc = new string[matches_memu.Count];
+        string[] nzfc = new string[matches_memu.Count];
+        int[] row = new int[matches_memu.Count];
+        int[] cid = new int[matches_memu.Count];
         string gstr = "";
         for (int i = 0; i < matches_memu.Count; i++)
         {
@@ -734,14 +744,17 @@ public class templist
     public string tag_rep(string str)
     {
         string gstr = "";//第一次源码字符串
-        string[] oldstr = new string[5];//修改前数组
-        string[] newstr = new string[5];//修改后数组
+        string[] oldstr;//修改前数组
+        string[] newstr;//修改后数组
         Regex reg_memu = new Regex(@"{qbq:([0-9]+)}");//tag正则
         MatchCollection matches_memu = reg_memu.Matches(str);//实例化匹配结果对象
         if (matches_memu.Count == 0)//如果没有匹配结果
         {
             return str;
         }
+        //分配匹配结果数组空间
+        oldstr = new string[matches_memu.Count];
+        newstr = new string[matches_memu.Count];
         for (int i = 0; i < matches_memu.Count; i++)
         {
             oldstr[i] = matches_memu[i].ToString();
