@@ -3,6 +3,7 @@ using System.Text.RegularExpressions;
 public class AdminAreaTests
 {
     static readonly string Id = Guid.NewGuid().ToString("N")[..6];
+    public const string LoginTimeout = "<script>alert('登录超时或登录已超时！');window.location.href='login.aspx';</script>";
 
     public static async Task<Browser> Admin()
     {
@@ -25,8 +26,7 @@ public class AdminAreaTests
         var b = new Browser();
         await b.Get("admin/right.aspx?active=sys");
         Assert.EndsWith("login.aspx", b.Location);
-        await b.Get("admin/default.aspx");
-        Assert.EndsWith("login.aspx", b.Location);
+        Assert.Equal(LoginTimeout, await b.Get("admin/default.aspx"));
         await b.AdminLogin();
         Assert.Contains("src=\"menu.aspx\"", await b.Get("admin/default.aspx"));
         var menu = await b.Get("admin/menu.aspx");
@@ -55,6 +55,9 @@ public class AdminAreaTests
         Assert.Contains("修改成功！", await EditFirstRow(b, (1, "成员改" + Id), (2, "pw2")));
         Assert.Equal(PublicSiteTests.Md5("pw2"), Browser.Sql("select userpwd from users where username=@p0", "成员改" + Id));
         await b.Get("admin/right.aspx?active=user");
+        Assert.Contains("修改成功！", await EditFirstRow(b, (3, "new@x.y")));
+        Assert.Equal(PublicSiteTests.Md5("pw2"), Browser.Sql("select userpwd from users where username=@p0", "成员改" + Id));
+        await b.Get("admin/right.aspx?active=user");
         Assert.Contains("删除成功！", await b.PostBack("ctl00$GridView1", "Delete$0"));
         Assert.Null(Browser.Sql("select id from users where username=@p0", "成员改" + Id));
     }
@@ -72,7 +75,11 @@ public class AdminAreaTests
         Assert.Contains("修改成功！", await EditFirstRow(b, (2, "pw2")));
         Assert.Equal(PublicSiteTests.Md5("pw2"), Browser.Sql("select admin_password from admin where admin_name=@p0", "管理" + Id));
         await b.Get("admin/right.aspx?active=admin");
+        Assert.Contains("修改成功！", await EditFirstRow(b, (1, "管理改" + Id)));
+        await other.AdminLogin("管理改" + Id, "pw2");
+        Assert.Contains("登录成功！", other.Html);
+        await b.Get("admin/right.aspx?active=admin");
         Assert.Contains("删除成功！", await b.PostBack("ctl00$GridView1", "Delete$0"));
-        Assert.Null(Browser.Sql("select id from admin where admin_name=@p0", "管理" + Id));
+        Assert.Null(Browser.Sql("select id from admin where admin_name=@p0", "管理改" + Id));
     }
 }

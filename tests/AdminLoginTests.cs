@@ -23,7 +23,6 @@ public class AdminLoginTests
         Assert.Contains("验证码错误", (await Login("admin", "admin", "0000")).Html);
         var b = await Login("admin", "wrong", "8888");
         Assert.Contains("登录失败", b.Html);
-        await b.Get("admin/default.aspx");
-        Assert.EndsWith("login.aspx", b.Location);
+        Assert.Equal(AdminAreaTests.LoginTimeout, await b.Get("admin/default.aspx"));
     }
 }

@@ -15,8 +15,8 @@ public class admin_Default : System.Web.UI.Page, System.Web.SessionState.IRequir
 
     protected void Page_Load(object sender, System.EventArgs e) {
         if ((Session["admin_name"] == null)) {
-            Response.Write("<script>alert('登录超时或登录已超时！');</script>");
-            Response.Redirect("login.aspx");
+            Response.Write("<script>alert('登录超时或登录已超时！');window.location.href='login.aspx';</script>");
+            Response.End();
         }
     }
 }
