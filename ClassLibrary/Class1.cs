@@ -37,8 +37,15 @@ public class Class1
          cmd.CommandText = str;
          cmd.Connection = con;
          con.Open();
-         int i1 = cmd.ExecuteNonQuery();
-         con.Close();
+         int i1;
+         try
+         {
+             i1 = cmd.ExecuteNonQuery();
+         }
+         finally
+         {
+             con.Close();
+         }
          return i1;
     }
      public int sys_edit(string[,] sql, string table,string assign)//修改数据
@@ -57,8 +64,15 @@ public class Class1
          cmd.CommandText = str;
          cmd.Connection = con;
          con.Open();
-         int i1 = cmd.ExecuteNonQuery();
-         con.Close();
+         int i1;
+         try
+         {
+             i1 = cmd.ExecuteNonQuery();
+         }
+         finally
+         {
+             con.Close();
+         }
          return i1;
     }
      private static string QuoteName(string name)
@@ -92,8 +106,15 @@ public class Class1
      {
          SqlCommand cmd=new SqlCommand(sql,con);
          con.Open();
-         int s = cmd.ExecuteNonQuery();
-         con.Close();
+         int s;
+         try
+         {
+             s = cmd.ExecuteNonQuery();
+         }
+         finally
+         {
+             con.Close();
+         }
          return s;
      }
      

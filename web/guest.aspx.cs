@@ -26,7 +26,7 @@ public partial class guest : System.Web.UI.Page
         }
         else
         {
-            page_int = Convert.ToInt32(page);
+            int.TryParse(page, out page_int);
         }
 
         Response.Write(temp_class.guest_temp(page_int));
@@ -36,7 +36,7 @@ public partial class guest : System.Web.UI.Page
             string title = Request.Form["title"];
             string uname = Request.Form["name"];
             string email = Request.Form["email"];
-            string ip = System.Web.HttpContext.Current.Request.ServerVariables["http_x_forwarded_for"];
+            string ip = System.Web.HttpContext.Current.Request.ServerVariables["http_x_forwarded_for"] ?? Request.UserHostAddress;
             string content = Request.Form["content"];
 
             string[,] reg = { { "title", title }, { "name", uname }, { "email", email }, { "ip", ip }, { "content", content }, { "times", DateTime.Now.ToString() } };

@@ -25,7 +25,7 @@ public partial class list : System.Web.UI.Page
         }
         else
         {
-            page_int = Convert.ToInt32(page);
+            int.TryParse(page, out page_int);
         }
 
         if (cid == "" || cid == "0"||cid ==null)

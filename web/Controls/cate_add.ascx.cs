@@ -87,7 +87,11 @@ public partial class Controls_cate_add : System.Web.UI.UserControl
         {
             cid = "0";
         }
-        this.pcid.Items.FindByValue(cid).Selected = true;
+        ListItem item = this.pcid.Items.FindByValue(cid);
+        if (item != null)
+        {
+            item.Selected = true;
+        }
 
     }
     protected void edit_station()
@@ -98,6 +102,11 @@ public partial class Controls_cate_add : System.Web.UI.UserControl
             cid = "0";
         }
         DataSet ds = cl.sys_view("select * from category where cid=" + safe_id(cid), "category");
+        if (ds.Tables["category"].Rows.Count == 0)
+        {
+            Response.Write(cl.jump(0, "", "right.aspx?active=cate_list"));
+            return;
+        }
         DataRowView dr = ds.Tables["category"].DefaultView[0];
         this.pcid.Items.FindByValue(dr["pcid"].ToString()).Selected = true;
         this.cname.Text = dr["cname"].ToString();
@@ -215,7 +224,7 @@ public partial class Controls_cate_add : System.Web.UI.UserControl
     {
         string installir = ConfigurationSettings.AppSettings["install"].ToString();
         string dirpath = System.Web.HttpContext.Current.Server.MapPath(installir + ConfigurationSettings.AppSettings["upfile"].ToString() + "/");
-        string timestr = System.DateTime.Now.ToString("yyyyMMddhhmmss");
+        string timestr = System.DateTime.Now.ToString("yyyyMMddHHmmss");
         string filesper = timestr + FileUpload1.FileName;
         if (!Directory.Exists(dirpath))
         {

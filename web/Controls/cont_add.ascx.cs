@@ -66,11 +66,20 @@ public partial class Controls_cont_add : System.Web.UI.UserControl
         {
             cid = "0";
         }
-        this.cid.Items.FindByValue(cid).Selected = true;
+        ListItem item = this.cid.Items.FindByValue(cid);
+        if (item != null)
+        {
+            item.Selected = true;
+        }
     }
     protected void edit_station()
     {
         DataSet ds = cl.sys_view("select * from news where [newsid]=" + safe_id(Request.QueryString["id"]), "news");
+        if (ds.Tables["news"].Rows.Count == 0)
+        {
+            Response.Write(cl.jump(0, "", "right.aspx?active=cont_list"));
+            return;
+        }
         DataRowView dr = ds.Tables["news"].DefaultView[0];
         this.cid.Items.FindByValue(dr["cid"].ToString()).Selected = true;
         this.ntitle.Text = dr["ntitle"].ToString();
@@ -166,7 +175,7 @@ public partial class Controls_cont_add : System.Web.UI.UserControl
 
             string installir = ConfigurationSettings.AppSettings["install"].ToString();
             string dirpath = System.Web.HttpContext.Current.Server.MapPath(installir + ConfigurationSettings.AppSettings["upfile"].ToString() + "/");
-            string timestr = System.DateTime.Now.ToString("yyyyMMddhhmmss");
+            string timestr = System.DateTime.Now.ToString("yyyyMMddHHmmss");
             string filesper = timestr + FileUpload1.FileName;
             if (!Directory.Exists(dirpath))
             {
