@@ -45,7 +45,7 @@ public partial class Controls_admin : System.Web.UI.UserControl
         string id = GridView1.Rows[e.RowIndex].Cells[0].Text;
         string admin_name = ((TextBox)GridView1.Rows[e.RowIndex].Cells[1].Controls[0]).Text.ToString(); ;
         string admin_password = ((TextBox)GridView1.Rows[e.RowIndex].Cells[2].Controls[0]).Text.ToString(); ;
-        string old_password = cl.sys_view("select admin_password from admin where id=" + Convert.ToInt32(id), "admin").Tables[0].Rows[0]["admin_password"].ToString();
+        string old_password = Convert.ToString(e.OldValues["admin_password"]);
         string[,] arra;
         int resul;
         arra = new string[,] { { "admin_name", admin_name }, { "admin_password", admin_password == old_password ? admin_password : cl.md5(admin_password) } };

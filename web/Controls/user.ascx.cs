@@ -52,7 +52,7 @@ public partial class Controls_user : System.Web.UI.UserControl
         string email = ((TextBox)GridView1.Rows[e.RowIndex].Cells[3].Controls[0]).Text.ToString();
         string question = ((TextBox)GridView1.Rows[e.RowIndex].Cells[4].Controls[0]).Text.ToString();
         string answer = ((TextBox)GridView1.Rows[e.RowIndex].Cells[5].Controls[0]).Text.ToString();
-        string oldpwd = cl.sys_view("select userpwd from users where id=" + Convert.ToInt32(id), "users").Tables[0].Rows[0]["userpwd"].ToString();
+        string oldpwd = Convert.ToString(e.OldValues["userpwd"]);
         string[,] arra;
         int resul;
         arra = new string[,] { { "username", username }, { "userpwd", userpwd == oldpwd ? userpwd : cl.md5(userpwd) }, { "email", email }, { "question", question }, { "answer", answer } };
