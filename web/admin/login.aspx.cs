@@ -1,4 +1,4 @@
-public class admin_login : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
+public class admin_login : System.Web.UI.Page {
     private ClassLibrary.Class1 cl = new ClassLibrary.Class1();
 
     protected System.Web.UI.WebControls.TextBox admin_name;
@@ -27,11 +27,11 @@ public class admin_login : System.Web.UI.Page, System.Web.SessionState.IRequires
         string admin_name1 = admin_name.Text;
         string admin_password1 = admin_password.Text;
         string admin_code1 = admin_code.Text;
-        if ((admin_code1 == "") || (admin_name1 == "") || (admin_password1 == "")) {
+        if (admin_code1 == "" || admin_name1 == "" || admin_password1 == "") {
             Response.Write("<script>alert('请输入所有项目！');</script>");
             return;
         }
-        if ((admin_code1 != System.Configuration.ConfigurationSettings.AppSettings["admin_code"].ToString())) {
+        if (admin_code1 != System.Configuration.ConfigurationSettings.AppSettings["admin_code"].ToString()) {
             Response.Write("<script>alert('验证码错误');</script>");
             return;
         }
@@ -39,7 +39,7 @@ public class admin_login : System.Web.UI.Page, System.Web.SessionState.IRequires
         System.Data.DataSet ds;
         sql = "select * from [admin] where admin_name='" + admin_name1.Replace("'", "''") + "' and admin_password='" + cl.md5(admin_password1) + "'";
         ds = cl.sys_view(sql, "admin");
-        if ((ds.Tables[0].Rows.Count > 0)) {
+        if (ds.Tables[0].Rows.Count > 0) {
             Session["admin_name"] = admin_name1;
             Session["admin_password"] = cl.md5(admin_password1);
             Response.Write(cl.jump(1, "登录", "default.aspx"));
@@ -48,18 +48,6 @@ public class admin_login : System.Web.UI.Page, System.Web.SessionState.IRequires
             Session["admin_name"] = null;
             Session["admin_password"] = null;
             Response.Write("<script>alert('登录失败');</script>");
-        }
-    }
-
-    protected System.Web.Profile.DefaultProfile Profile {
-        get {
-            return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
-        }
-    }
-
-    protected System.Web.HttpApplication ApplicationInstance {
-        get {
-            return this.Context.ApplicationInstance;
         }
     }
 }

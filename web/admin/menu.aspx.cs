@@ -1,4 +1,4 @@
-public class admin_menu : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
+public class admin_menu : System.Web.UI.Page {
     protected System.Web.UI.WebControls.TreeView TreeView1;
 
     protected System.Web.UI.WebControls.XmlDataSource XmlDataSource1;
@@ -7,17 +7,5 @@ public class admin_menu : System.Web.UI.Page, System.Web.SessionState.IRequiresS
 
     protected void Page_Load(object sender, System.EventArgs e) {
         XmlDataSource1.DataFile = System.Configuration.ConfigurationSettings.AppSettings["install"].ToString() + System.Configuration.ConfigurationSettings.AppSettings["XMLFile"].ToString();
-    }
-
-    protected System.Web.Profile.DefaultProfile Profile {
-        get {
-            return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
-        }
-    }
-
-    protected System.Web.HttpApplication ApplicationInstance {
-        get {
-            return this.Context.ApplicationInstance;
-        }
     }
 }
