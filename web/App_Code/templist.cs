@@ -70,7 +70,7 @@ public class templist
         {
             // A read failure does not throw to the page; the exception message is returned as a
             // red notice in place of the page.
-            str = "<b><font color='#ff0000'>QCMS错误提示：</font></b><br>" + ex.Message.ToString();
+            str = "<b><font color='#ff0000'>QCMS错误提示：</font></b><br>" + ex.Message;
             return str;
         }
     }
@@ -102,7 +102,7 @@ public class templist
         }
         catch (Exception ex)
         {
-            str = "<b><font color='#ff0000'>QCMS错误提示：</font></b><br>" + ex.Message.ToString();
+            str = "<b><font color='#ff0000'>QCMS错误提示：</font></b><br>" + ex.Message;
             return str;
         }
     }
@@ -127,7 +127,7 @@ public class templist
         }
         catch (Exception ex)
         {
-            str = "<b><font color='#ff0000'>QCMS错误提示：</font></b><br>" + ex.Message.ToString();
+            str = "<b><font color='#ff0000'>QCMS错误提示：</font></b><br>" + ex.Message;
             return str;
         }
     }
@@ -183,7 +183,7 @@ public class templist
         {
             // On a read failure the notice text still passes through every later step, and those
             // steps simply find no tags.
-            odlstr = "<b><font color='#ff0000'>QCMS错误提示：</font></b><br>" + ex.Message.ToString();
+            odlstr = "<b><font color='#ff0000'>QCMS错误提示：</font></b><br>" + ex.Message;
         }
         // Include runs first so that tags inside included snippets are expanded by the steps
         // below.
@@ -382,8 +382,6 @@ public class templist
     {
         string res = "";
 
-        string[] shuz;
-        string[] nshuz;
         // Fields come from a join, so a column name shared by news and category resolves to a
         // single value in the row.
         DataSet ds = cl.sys_view("select top " + row + " news.*,category.* from news left join category on news.cid=category.cid where news.cid=" + cid + " " + att + " " + px, "news");
@@ -400,7 +398,6 @@ public class templist
                 "{fqesy:curl}",
                 "{fqesy:url}",
                 "{fqesy:ninfo}"};
-            shuz = zfas;
             string[] strs ={ dr["newsid"].ToString(),
             cut(dr["ntitle"].ToString(), tlen),
             cut(dr["ncontent"].ToString(), info),
@@ -411,8 +408,7 @@ public class templist
             "list.aspx?cid="+dr["cid"].ToString(),
             "view.aspx?id="+dr["newsid"].ToString(),
             cut(dr["ninfo"].ToString(),info)};
-            nshuz = strs;
-            res += sz_rep(shuz, nshuz, str);
+            res += sz_rep(zfas, strs, str);
         }
         return res;
     }
@@ -425,14 +421,12 @@ public class templist
     /// <returns></returns>
     public string sz_rep(string[] aa, string[] bb, string str)
     {
-        string rt = "";
         // Pairs are replaced in array order, and every occurrence is replaced. If a substituted
         // value itself contains a later placeholder, that placeholder is replaced too, so the
         // order of the two arrays must match exactly.
         for (int i = 0; i < aa.Count(); i++)
         {
-            rt = str.Replace(aa[i], bb[i]);
-            str = rt;
+            str = str.Replace(aa[i], bb[i]);
         }
         return str;
     }
@@ -445,8 +439,7 @@ public class templist
     /// <returns></returns>
     public string time_type(string str, int type)
     {
-        int ot = type;
-        switch (ot)
+        switch (type)
         {
             case 1:
                 DateTime ott1 = DateTime.Parse(str);
@@ -546,7 +539,6 @@ public class templist
     /// <returns></returns>
     public string th(string str)
     {
-        string[] zfc, nzfc;
         DataSet ds1 = cl.sys_view("select * from system where id=1", "system");
         DataRowView drv1 = ds1.Tables["system"].DefaultView[0];
         string[] tstr ={ "{garlerix:webname}", 
@@ -571,9 +563,7 @@ public class templist
                          temp_url,
                          System.Configuration.ConfigurationSettings.AppSettings["version"].ToString()
                          };
-        zfc = tstr;
-        nzfc = tstr1;
-        return sz_rep(zfc, nzfc, str);
+        return sz_rep(tstr, tstr1, str);
     }
 
     /// <summary>
@@ -618,8 +608,6 @@ public class templist
     /// <returns></returns>
     public string menu_rep(string str, int row)
     {
-        string[] shuz;
-        string[] nshuz;
         string res = "";
         // Only top-level categories (pcid=0) are listed, ordered by px and then cid.
         string ts = "select top " + row + " * from category where pcid=0 order by px asc,cid asc";
@@ -635,7 +623,6 @@ public class templist
                 "{fqesy:murl}",
                 "{fqesy:mimg}"
                 };
-            shuz = zfas;
             // A category flagged with linkture "1" links to its stored address instead of its list
             // page.
             if (dr["linkture"].ToString() == "1")
@@ -652,8 +639,7 @@ public class templist
             dr["info"].ToString(),
             url,
             dr["cimg"].ToString()};
-            nshuz = strs;
-            res += sz_rep(shuz, nshuz, str);
+            res += sz_rep(zfas, strs, str);
         }
         return res;
     }
@@ -697,8 +683,6 @@ public class templist
     }
     public string smenu_rep(string str, int row, int cid)
     {
-        string[] shuz;
-        string[] nshuz;
         string res = "";
         // Lists the children of the given cid. When cid is absent it is 0, which gives the same
         // top-level set as memu.
@@ -724,15 +708,13 @@ public class templist
                 "{fqesy:curl}",
                 "{fqesy:cimg}"
                 };
-            shuz = zfas;
             string[] strs ={ dr["cname"].ToString(),
              dr["cid"].ToString(),
              dr["keyword"].ToString(),
              dr["info"].ToString(),
              link,
              dr["cimg"].ToString()};
-            nshuz = strs;
-            res += sz_rep(shuz, nshuz, str);
+            res += sz_rep(zfas, strs, str);
         }
         return res;
     }
@@ -866,8 +848,6 @@ public class templist
     public string guest_cont_rep(string cont, int row, int tlen, int info, int tim, int page)
     {
         string res = "";
-        string[] shuz;
-        string[] nshuz;
         string ts = "select * from guest order by id desc";
         DataSet ds = cl.sys_view(ts, "category");
         //分页
@@ -897,7 +877,6 @@ public class templist
                 "{fqesy:content}",
                 "{fqesy:posttime}"
                 };
-            shuz = zfas;
             string[] strs ={ 
             ds.Tables[0].Rows[i]["id"].ToString(),
             HttpUtility.HtmlEncode(cut(ds.Tables[0].Rows[i]["title"].ToString(),tlen)),
@@ -908,8 +887,7 @@ public class templist
             HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["content"].ToString()),
             ds.Tables[0].Rows[i]["times"].ToString()
             };
-            nshuz = strs;
-            res += sz_rep(shuz, nshuz, cont);
+            res += sz_rep(zfas, strs, cont);
         }
         return res;
     }
@@ -927,8 +905,6 @@ public class templist
     public string page_cont_rep(string cont, int row, int tlen, int info, int tim,string cid,int page)
     {
         string res = "";
-        string[] shuz;
-        string[] nshuz;
         string ts = "select news.*,category.* from news left join category on news.cid=category.cid where news.cid="+int_str(cid)+"";
         DataSet ds = cl.sys_view(ts, "category");
         //分页
@@ -957,7 +933,6 @@ public class templist
             "{fqesy:url}",
             "{fqesy:ninfo}"
             };
-            shuz = zfas;
             string[] strs ={ 
             ds.Tables[0].Rows[i]["newsid"].ToString(),
             cut(ds.Tables[0].Rows[i]["ntitle"].ToString(),tlen),
@@ -970,8 +945,7 @@ public class templist
             install+"view.aspx?id="+ds.Tables[0].Rows[i]["newsid"].ToString(),
             cut(ds.Tables[0].Rows[i]["ninfo"].ToString(),info)
             };
-            nshuz = strs;
-            res += sz_rep(shuz, nshuz, cont);
+            res += sz_rep(zfas, strs, cont);
         }
         return res;
     }

@@ -43,8 +43,8 @@ public partial class Controls_admin : System.Web.UI.UserControl
     protected void GridView1_RowUpdating(object sender, GridViewUpdateEventArgs e)
     {
         string id = GridView1.Rows[e.RowIndex].Cells[0].Text;
-        string admin_name = ((TextBox)GridView1.Rows[e.RowIndex].Cells[1].Controls[0]).Text.ToString(); ;
-        string admin_password = ((TextBox)GridView1.Rows[e.RowIndex].Cells[2].Controls[0]).Text.ToString(); ;
+        string admin_name = ((TextBox)GridView1.Rows[e.RowIndex].Cells[1].Controls[0]).Text;
+        string admin_password = ((TextBox)GridView1.Rows[e.RowIndex].Cells[2].Controls[0]).Text;
         string old_password = Convert.ToString(e.OldValues["admin_password"]);
         string[,] arra;
         int resul;

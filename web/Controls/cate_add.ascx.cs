@@ -37,7 +37,7 @@ public partial class Controls_cate_add : System.Web.UI.UserControl
     public string kind()
     {
 
-        return info.ClientID.ToString();
+        return info.ClientID;
     }
     private static string safe_id(string ids)
     {
@@ -233,9 +233,9 @@ public partial class Controls_cate_add : System.Web.UI.UserControl
         string okttype = ConfigurationSettings.AppSettings["oktype"].ToString();
         string[] oktypes = okttype.Split('|');
         bool qx = false;
-        string contype = FileUpload1.PostedFile.ContentType.ToString();
+        string contype = FileUpload1.PostedFile.ContentType;
         string[] contypes = contype.Split('/');
-        string nktype = contypes[1].ToString();
+        string nktype = contypes[1];
         string[] exttypes = MimeMapping.GetMimeMapping(FileUpload1.FileName).Split('/');
         bool extok = exttypes.Length > 1 && Array.IndexOf(oktypes, exttypes[1]) >= 0;
         for (int i = 0; i < oktypes.Length; i++)
@@ -262,7 +262,7 @@ public partial class Controls_cate_add : System.Web.UI.UserControl
         if (qx != true)
         {
 
-            Response.Write("<script>alert('不允许上传" + FileUpload1.PostedFile.ContentType.ToString() + "类型的文件');</script>");
+            Response.Write("<script>alert('不允许上传" + FileUpload1.PostedFile.ContentType + "类型的文件');</script>");
         }
 
     }

@@ -37,7 +37,7 @@ public partial class Controls_cont_add : System.Web.UI.UserControl
     public string kind()
     {
 
-        return ncontent.ClientID.ToString();
+        return ncontent.ClientID;
     }
     private static string safe_id(string ids)
     {
@@ -120,15 +120,13 @@ public partial class Controls_cont_add : System.Web.UI.UserControl
 
 
 
-        string newssid = newsid.Value.ToString();
+        string newssid = newsid.Value;
         string pcid = cid.Text;
         string ntitles = ntitle.Text;
         string nkeywords = nkeyword.Text;
         string ninfos = ninfo.Text;
         string ncontents = ncontent.Text;
-        string posttime;
-        DateTime tod = DateTime.Now;
-        posttime = tod.ToString();
+        string posttime = DateTime.Now.ToString();
         string imgs = img.Text;
 
         string[,] zhi = new string[7, 2] {
@@ -184,9 +182,9 @@ public partial class Controls_cont_add : System.Web.UI.UserControl
             string okttype = ConfigurationSettings.AppSettings["oktype"].ToString();
             string[] oktypes = okttype.Split('|');
             bool qx = false;
-            string contype = FileUpload1.PostedFile.ContentType.ToString();
+            string contype = FileUpload1.PostedFile.ContentType;
             string[] contypes = contype.Split('/');
-            string nktype = contypes[1].ToString();
+            string nktype = contypes[1];
             string[] exttypes = MimeMapping.GetMimeMapping(FileUpload1.FileName).Split('/');
             bool extok = exttypes.Length > 1 && Array.IndexOf(oktypes, exttypes[1]) >= 0;
             for (int i = 0; i < oktypes.Length; i++)
@@ -213,7 +211,7 @@ public partial class Controls_cont_add : System.Web.UI.UserControl
             if (!qx)
             {
 
-                Response.Write("<script>alert('不允许上传" + FileUpload1.PostedFile.ContentType.ToString() + "类型的文件');</script>");
+                Response.Write("<script>alert('不允许上传" + FileUpload1.PostedFile.ContentType + "类型的文件');</script>");
             }
         }
     }

@@ -26,7 +26,7 @@ public partial class Controls_guest : System.Web.UI.UserControl
     //DetailsView提供详细信息  这个实现了编辑功能
     protected void GridView1_RowEditing(object sender, GridViewEditEventArgs e)
     {
-        string id = GridView1.Rows[e.NewEditIndex].Cells[0].Text.ToString();
+        string id = GridView1.Rows[e.NewEditIndex].Cells[0].Text;
         DataSet ds = cl.sys_view("select * from guest where id=" + Convert.ToInt32(id), "guest");
         GridView1.Visible = false;
         DetailsView1.Visible = true;
@@ -42,18 +42,18 @@ public partial class Controls_guest : System.Web.UI.UserControl
     }
     protected void GridView1_RowDeleting(object sender, GridViewDeleteEventArgs e)
     {
-        string id = GridView1.Rows[e.RowIndex].Cells[0].Text.ToString();
+        string id = GridView1.Rows[e.RowIndex].Cells[0].Text;
         int resul = cl.sys_sql("delete from guest where id=" + Convert.ToInt32(id), "guest");
         Response.Write(cl.jump(resul, "删除", "right.aspx?active=guest_list"));
     }
     protected void DetailsView1_ItemUpdating(object sender, DetailsViewUpdateEventArgs e)
     {
-        string id = DetailsView1.Rows[0].Cells[1].Text.ToString();
-        string title = ((TextBox)DetailsView1.Rows[1].Cells[1].Controls[0]).Text.ToString(); ;
-        string name = ((TextBox)DetailsView1.Rows[2].Cells[1].Controls[0]).Text.ToString(); ;
-        string email = ((TextBox)DetailsView1.Rows[3].Cells[1].Controls[0]).Text.ToString(); ;
-        string content = ((TextBox)DetailsView1.Rows[4].Cells[1].Controls[0]).Text.ToString(); ;
-        string hf = ((TextBox)DetailsView1.Rows[5].Cells[1].Controls[0]).Text.ToString(); ;
+        string id = DetailsView1.Rows[0].Cells[1].Text;
+        string title = ((TextBox)DetailsView1.Rows[1].Cells[1].Controls[0]).Text;
+        string name = ((TextBox)DetailsView1.Rows[2].Cells[1].Controls[0]).Text;
+        string email = ((TextBox)DetailsView1.Rows[3].Cells[1].Controls[0]).Text;
+        string content = ((TextBox)DetailsView1.Rows[4].Cells[1].Controls[0]).Text;
+        string hf = ((TextBox)DetailsView1.Rows[5].Cells[1].Controls[0]).Text;
         string[,] arra;
         int resul;
         arra = new string[,] { { "title", title }, { "name", name }, { "email", email }, { "content", content }, { "hf", hf } };

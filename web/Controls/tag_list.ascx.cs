@@ -86,9 +86,9 @@ public partial class Controls_tag_list : System.Web.UI.UserControl
     }
     protected void DetailsView1_ItemUpdating(object sender, DetailsViewUpdateEventArgs e)
     {
-        string id = DetailsView1.Rows[0].Cells[1].Text.ToString();
-        string name = ((TextBox)DetailsView1.Rows[1].Cells[1].Controls[0]).Text.ToString();
-        string names = ((TextBox)DetailsView1.Rows[2].Cells[1].Controls[0]).Text.ToString();
+        string id = DetailsView1.Rows[0].Cells[1].Text;
+        string name = ((TextBox)DetailsView1.Rows[1].Cells[1].Controls[0]).Text;
+        string names = ((TextBox)DetailsView1.Rows[2].Cells[1].Controls[0]).Text;
         string[,] arra;
         int resul;
         arra = new string[,] { { "names", name }, { "bq", names } };
@@ -104,7 +104,7 @@ public partial class Controls_tag_list : System.Web.UI.UserControl
     }
     protected void GridView1_RowDeleting(object sender, GridViewDeleteEventArgs e)
     {
-        string id = GridView1.Rows[e.RowIndex].Cells[0].Text.ToString();
+        string id = GridView1.Rows[e.RowIndex].Cells[0].Text;
         int resul = cl.sys_sql("delete from bq where id=" + Convert.ToInt32(id), "bq");
         if (resul > 0)
         {
@@ -117,8 +117,8 @@ public partial class Controls_tag_list : System.Web.UI.UserControl
     }
     protected void DetailsView1_ItemInserting(object sender, DetailsViewInsertEventArgs e)
     {
-        string name = ((TextBox)DetailsView1.Rows[1].Cells[1].Controls[0]).Text.ToString();
-        string names = ((TextBox)DetailsView1.Rows[2].Cells[1].Controls[0]).Text.ToString();
+        string name = ((TextBox)DetailsView1.Rows[1].Cells[1].Controls[0]).Text;
+        string names = ((TextBox)DetailsView1.Rows[2].Cells[1].Controls[0]).Text;
         string[,] arra;
         int resul;
         arra = new string[,] { { "names", name }, { "bq", names } };

@@ -47,11 +47,11 @@ public partial class Controls_user : System.Web.UI.UserControl
     protected void GridView1_RowUpdating(object sender, GridViewUpdateEventArgs e)
     {
         string id = GridView1.Rows[e.RowIndex].Cells[0].Text;
-        string username = ((TextBox)GridView1.Rows[e.RowIndex].Cells[1].Controls[0]).Text.ToString();
-        string userpwd = ((TextBox)GridView1.Rows[e.RowIndex].Cells[2].Controls[0]).Text.ToString();
-        string email = ((TextBox)GridView1.Rows[e.RowIndex].Cells[3].Controls[0]).Text.ToString();
-        string question = ((TextBox)GridView1.Rows[e.RowIndex].Cells[4].Controls[0]).Text.ToString();
-        string answer = ((TextBox)GridView1.Rows[e.RowIndex].Cells[5].Controls[0]).Text.ToString();
+        string username = ((TextBox)GridView1.Rows[e.RowIndex].Cells[1].Controls[0]).Text;
+        string userpwd = ((TextBox)GridView1.Rows[e.RowIndex].Cells[2].Controls[0]).Text;
+        string email = ((TextBox)GridView1.Rows[e.RowIndex].Cells[3].Controls[0]).Text;
+        string question = ((TextBox)GridView1.Rows[e.RowIndex].Cells[4].Controls[0]).Text;
+        string answer = ((TextBox)GridView1.Rows[e.RowIndex].Cells[5].Controls[0]).Text;
         string oldpwd = Convert.ToString(e.OldValues["userpwd"]);
         string[,] arra;
         int resul;
