@@ -41,9 +41,9 @@ public partial class guest : System.Web.UI.Page
 
             string[,] reg = { { "title", title }, { "name", uname }, { "email", email }, { "ip", ip }, { "content", content }, { "times", DateTime.Now.ToString() } };
 
-            int last_insert = cl.sys_add(reg, "guest");
+            int reint = cl.sys_add(reg, "guest");
 
-            string locurl = cl.jump(last_insert, "", "guest.aspx");
+            string locurl = cl.jump(reint, "", "guest.aspx");
             Response.Write(locurl);
         }
     }

@@ -28,9 +28,9 @@ public partial class reg : System.Web.UI.Page
 
         string[,] reg = { { "username", name },{"userpwd",cl.md5(pwd)},{"email",email},{"question",question},{"answer",answer} };
 
-        int last_insert = cl.sys_add(reg, "users");
+        int reint = cl.sys_add(reg, "users");
 
-        if (last_insert > 0)
+        if (reint > 0)
         {
             Response.Write(cl.jump_only("成功"));
         }

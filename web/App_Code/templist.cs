@@ -187,7 +187,7 @@ public class templist
         }
         // Include runs first so that tags inside included snippets are expanded by the steps
         // below.
-        odlstr = inclde(odlstr);//include函数
+        odlstr = include(odlstr);//include函数
         odlstr = th(odlstr);//替换头部信息
         // Article fields are substituted before tag_rep, so {cbq:...} placeholders inside bq tag
         // snippets are not filled.
@@ -208,7 +208,7 @@ public class templist
         // Order matters. th runs before tag_rep, so {garlerix:...} placeholders inside tag
         // snippets stay as written. Lists run last so that menus and snippets may contain list
         // blocks.
-        str = inclde(str);//include函数
+        str = include(str);//include函数
         str = th(str);//替换头部信息
         str = tag_rep(str);//tag方法
         str = memu(str);//memu递归循环方法
@@ -223,7 +223,7 @@ public class templist
     /// <returns></returns>
     public string cate_replace(string str, string cid, int page)
     {
-        str = inclde(str);//include函数
+        str = include(str);//include函数
         str = th(str);//替换头部信息
         str = tag_rep(str);//tag方法
         str = memu(str);//memu递归循环方法
@@ -240,7 +240,7 @@ public class templist
     /// <returns></returns>
     public string guest_replace(string str, int page)
     {
-        str = inclde(str);//include函数
+        str = include(str);//include函数
         str = th(str);//替换头部信息
         str = tag_rep(str);//tag方法
         str = memu(str);//memu递归循环方法
@@ -500,7 +500,7 @@ public class templist
     /// </summary>
     /// <param name="str"></param>
     /// <returns></returns>
-    public string inclde(string str)
+    public string include(string str)
     {
         // Each {include:name} is replaced with the raw text of that file from the template folder.
         // A missing file throws, and the exception is not caught here.
