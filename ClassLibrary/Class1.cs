@@ -35,18 +35,7 @@ public class Class1
          cmd.Parameters.AddWithValue("@p" + last, sql[last, 1] ?? "");
          string str = "insert into " + table + "(" + field + QuoteName(sql[last, 0]) + ")" + "values(" + value + "@p" + last + ")";
          cmd.CommandText = str;
-         cmd.Connection = con;
-         con.Open();
-         int i1;
-         try
-         {
-             i1 = cmd.ExecuteNonQuery();
-         }
-         finally
-         {
-             con.Close();
-         }
-         return i1;
+         return run(cmd);
     }
      public int sys_edit(string[,] sql, string table,string assign)//修改数据
     {
@@ -62,18 +51,7 @@ public class Class1
          string value1 = value  + QuoteName(sql[last, 0]) + "=@p" + last;
          string str = "update " + table + " set " + value1 + " where " +assign ;
          cmd.CommandText = str;
-         cmd.Connection = con;
-         con.Open();
-         int i1;
-         try
-         {
-             i1 = cmd.ExecuteNonQuery();
-         }
-         finally
-         {
-             con.Close();
-         }
-         return i1;
+         return run(cmd);
     }
      private static string QuoteName(string name)
      {
@@ -105,17 +83,22 @@ public class Class1
      public int sys_sql(string sql,string table)
      {
          SqlCommand cmd=new SqlCommand(sql,con);
+         return run(cmd);
+     }
+
+     //执行语句，出错时也关闭连接：
+     private int run(SqlCommand cmd)
+     {
+         cmd.Connection = con;
          con.Open();
-         int s;
          try
          {
-             s = cmd.ExecuteNonQuery();
+             return cmd.ExecuteNonQuery();
          }
          finally
          {
              con.Close();
          }
-         return s;
      }
      
      //弹窗且跳转页面方法：
